@@ -16,9 +16,8 @@ public class O2Charger : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call below the target adds one bubble, and the call after the count reaches the target
-    /// marks the charger completed and swaps in the full materials. That takes one extra call
-    /// beyond whiteBubblesNeeded, and later calls apply the swap again.
+    /// Each call below the target adds one bubble, and the call that brings the count to the target
+    /// marks the charger completed and swaps in the full materials.
     /// </summary>
     public void donateBubble()
     {
@@ -26,7 +25,7 @@ public class O2Charger : MonoBehaviour
         {
             whiteBubblesReceived++;
         }
-        else
+        if (whiteBubblesReceived == whiteBubblesNeeded)
         {
             completed = true;
             meshRenderer.materials = fullMaterial;

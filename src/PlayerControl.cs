@@ -66,9 +66,6 @@ public class PlayerControl : MonoBehaviour
     {
         anim.SetBool("Start", true);
         consuming = true;
-        // Start already launched one drain loop, so this call adds a second one running in
-        // parallel and the drain rate doubles.
-        StartCoroutine(O2Spent());
         gameStatus = "PlanetA";
         GetComponent<PlayerMovements>().enabled = true;
         gameControllers.Disable();

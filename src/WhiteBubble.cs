@@ -103,11 +103,9 @@ public class WhiteBubble : MonoBehaviour
                 Destroy(gameObject);
             }
             
-            // Runs whether or not the player had room; the pickup sound is started on an object
-            // destroyed in the same frame.
+            // Runs whether or not the player had room; a bubble with no room stays where it is.
             popSound.clip = getSound;
             popSound.Play();
-            Destroy(gameObject);
         }
     }
 }
