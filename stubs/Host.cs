@@ -28,6 +28,7 @@ namespace UnityEngine
         /// <summary>Destroys every object of the scene, builds the named one, then wakes its objects.</summary>
         public static void Load(string sceneName)
         {
+            sceneToLoad = null;
             doomed.AddRange(scene);
             Purge();
             builders[sceneName]();

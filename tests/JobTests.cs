@@ -97,8 +97,8 @@ public class JobTests : PlanetATest
         var before = body.linearVelocity;
         Play("enter Player Planet", "wait 0.1");
         Assert.True(Vector3Dot(body.linearVelocity - before, player.position) < 0);
-        Play("wait 5");
-        Assert.True(body.linearVelocity.magnitude < 8.5f);
+        Play("wait 1");
+        Assert.InRange(body.linearVelocity.magnitude, 7.5f, 8.5f);
     }
 
     static float Vector3Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
