@@ -166,32 +166,35 @@ public class PlayerMovements : MonoBehaviour
                 rb.linearDamping = 1;
             }
         }
-        //Right and Left
-        if (playerMovement.x != 0)
+        else
         {
-            float yRot = camPivot.localRotation.eulerAngles.y + rotateSpeed * Time.fixedDeltaTime * playerMovement.normalized.x;
-            camPivot.localRotation = Quaternion.Euler(new Vector3(0, yRot, 0));
-        }
-
-        //Player Gravity
-        if (havGravity == true)
-        {
-            direction = Vector3.Normalize(transform.position - planetCenter);
-
-            if (onGround == false)
+            //Right and Left
+            if (playerMovement.x != 0)
             {
-                if (rb.linearVelocity.magnitude < maxSpeed)
-                {
-                    rb.AddForce(-direction * planetGravity, ForceMode.Acceleration);
-                }
+                float yRot = camPivot.localRotation.eulerAngles.y + rotateSpeed * Time.fixedDeltaTime * playerMovement.normalized.x;
+                camPivot.localRotation = Quaternion.Euler(new Vector3(0, yRot, 0));
             }
 
-            if (direction != Vector3.zero)
+            //Player Gravity
+            if (havGravity == true)
             {
-                var rot = Quaternion.LookRotation(direction);
-                var rotVec3 = rot.eulerAngles;
+                direction = Vector3.Normalize(transform.position - planetCenter);
 
-                transform.rotation = Quaternion.Euler(rotVec3.x + 90, rotVec3.y, rotVec3.z);
+                if (onGround == false)
+                {
+                    if (rb.linearVelocity.magnitude < maxSpeed)
+                    {
+                        rb.AddForce(-direction * planetGravity, ForceMode.Acceleration);
+                    }
+                }
+
+                if (direction != Vector3.zero)
+                {
+                    var rot = Quaternion.LookRotation(direction);
+                    var rotVec3 = rot.eulerAngles;
+
+                    transform.rotation = Quaternion.Euler(rotVec3.x + 90, rotVec3.y, rotVec3.z);
+                }
             }
         }
     }

@@ -104,8 +104,8 @@ public class WhiteBubble : MonoBehaviour
             }
             
             // Runs whether or not the player had room; a bubble with no room stays where it is.
-            popSound.clip = getSound;
-            popSound.Play();
+            // The clip plays at the bubble's place, so a destroyed bubble does not cut it off.
+            AudioSource.PlayClipAtPoint(getSound, transform.position);
         }
     }
 }

@@ -180,6 +180,8 @@ namespace UnityEngine
         public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
+        /// <summary>Plays no sound here.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     public enum ForceMode { Acceleration, VelocityChange }

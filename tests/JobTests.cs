@@ -76,8 +76,8 @@ public class JobTests : PlanetATest
         Assert.Equal(0, Status);
 
         Play("hold d 10");
-        Assert.True(Host.Find("CameraPivot").transform.localRotation.eulerAngles.y > 0);
-        Assert.True(Host.Find("Astronaut").transform.localRotation.eulerAngles.y > 0);
+        Assert.Equal(18, Host.Find("CameraPivot").transform.localRotation.eulerAngles.y, 1);
+        Assert.Equal(18, Host.Find("Astronaut").transform.localRotation.eulerAngles.y, 1);
         Play("hold w 10");
         Assert.True(body.linearVelocity.x > 0);
 
@@ -97,7 +97,8 @@ public class JobTests : PlanetATest
         var before = body.linearVelocity;
         Play("enter Player Planet", "wait 0.1");
         Assert.True(Vector3Dot(body.linearVelocity - before, player.position) < 0);
-        Play("wait 1");
+        Assert.InRange((body.linearVelocity - before).magnitude, 0.8f, 1.5f);
+        Play("wait 2");
         Assert.InRange(body.linearVelocity.magnitude, 7.5f, 8.5f);
     }
 
