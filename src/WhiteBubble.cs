@@ -39,9 +39,9 @@ public class WhiteBubble : MonoBehaviour
     {
         // Each axis is drawn on its own in [-popSpeed, popSpeed], so the launch speed can reach
         // popSpeed·√3.
-        Vector3 rngSpeed = new Vector3(Random.Range(-popSpeed * 1, popSpeed * 1),
-            Random.Range(-popSpeed * 1, popSpeed * 1),
-            Random.Range(-popSpeed * 1, popSpeed * 1));
+        Vector3 rngSpeed = new Vector3(Random.Range(-popSpeed, popSpeed),
+            Random.Range(-popSpeed, popSpeed),
+            Random.Range(-popSpeed, popSpeed));
         rb.AddForce(rngSpeed, ForceMode.VelocityChange);
 
         popSound.clip = popBorn;
