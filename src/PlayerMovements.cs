@@ -92,8 +92,6 @@ public class PlayerMovements : MonoBehaviour
 
         if (canMove == true)
         {
-            playerMovement = gameControllers.PlayerOnGame.MovePlayer.ReadValue<Vector2>();
-
             //Player Movement
             if (playerMovement.y != 0)
             {
